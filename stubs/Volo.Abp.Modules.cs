@@ -1,5 +1,6 @@
 // Stand-ins for the unserved ABP domain modules that PlatformDomainModule depends on, and for the
-// permission management options it configures. The modules are empty; nothing calls more of them.
+// permission management options (Volo.Abp.PermissionManagement) and client permission provider name
+// (Volo.Abp.Authorization) it configures. The modules are empty; nothing calls more of them.
 using System.Collections.Generic;
 using Volo.Abp.Modularity;
 

@@ -101,10 +101,10 @@ namespace IxvoLio.Abp.Platform.SysCodes
 
         public virtual async Task<SysCode> UpdateAsync(string oldCode, SysCode sysCode)
         {
-            sysCode.Code = await GetNextChildCodeAsync(sysCode.ParentId);
             // These descendants are found by the node's stored code, so that code must still be
             // oldCode when this runs.
             var children = await FindChildrenAsync(sysCode.Id, true);
+            sysCode.Code = await GetNextChildCodeAsync(sysCode.ParentId);
             foreach (var child in children)
             {
                 // Each descendant keeps its path below the node: with oldCode "001", new code
