@@ -83,7 +83,7 @@ namespace IxvoLio.Abp.Platform.Tests
         public async Task Move_takes_the_descendants_along_and_to_the_same_parent_changes_nothing()
         {
             var from = await CreateAsync("From");
-            var to = await CreateAsync("To");
+            var to = await CreateAsync("To", standardCode: "to");
             await CreateAsync("Stays", to);
             var node = await CreateAsync("Node", from);
             var child = await CreateAsync("Child", node);
@@ -92,6 +92,7 @@ namespace IxvoLio.Abp.Platform.Tests
 
             Assert.Equal((to.Id, "002.002"), (node.ParentId.Value, node.Code));
             Assert.Equal("002.002.001", child.Code);
+            Assert.Equal(("to", "to"), (node.TopStandardCode, child.TopStandardCode));
 
             await _manager.MoveAsync(node.Id, to.Id);
 

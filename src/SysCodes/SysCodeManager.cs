@@ -137,10 +137,13 @@ namespace IxvoLio.Abp.Platform.SysCodes
             sysCode.Code = await GetNextChildCodeAsync(parentId);
 
             sysCode.ParentId = parentId;
+            // The node and its descendants join the new parent's tree.
+            sysCode.TopStandardCode = (await _sysCodeRepository.GetAsync(parentId)).TopStandardCode;
 
             foreach (var child in children)
             {
                 child.Code = SysCode.AppendCode(sysCode.Code, SysCode.GetRelativeCode(child.Code, oldCode));
+                child.TopStandardCode = sysCode.TopStandardCode;
                 await _sysCodeRepository.UpdateAsync(child);
             }
 
